@@ -8,7 +8,6 @@ using Csla.Data;
 using System.ComponentModel;
 using QuateRio.Mobile.Core.Controls;
 using System.Data.SqlServerCe;
-using Csla.ObjectModel;
 using Csla.Validation;
 using Csla.Core;
 

@@ -137,7 +137,7 @@ namespace QuateRio.Mobile.Signs.Business
 				GET_SQL += String.Format("INNER JOIN {0} ", viewName);
 				GET_SQL += String.Format("ON {0}._cgSignsOID = {1}._cgSignsOID ", signsTable,viewName);
 				GET_SQL += "WHERE ";
-				GET_SQL += String.Format("(({0}._completed = 1) AND ", viewName);
+				GET_SQL += String.Format("(({0}._completed = 0) AND ", viewName);
 				GET_SQL += String.Format("(({0}.inserted = 1) OR ", viewName);
 				GET_SQL += String.Format("({0}.updated = 1)))", viewName);
 			}
