@@ -88,8 +88,9 @@ namespace QuateRio.Mobile.Signs.Business
         {
             if (list == null)
             {
-                list = new ActivitiesInfoList();
-                list.Fetch();
+                ActivitiesInfoList result = new ActivitiesInfoList();
+                result.Fetch();
+                list = result;
             }
             return list;
         }

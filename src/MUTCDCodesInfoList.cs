@@ -210,8 +210,9 @@ namespace QuateRio.Mobile.Signs.Business
         {
             if (list == null)
             {
-                list = new MUTCDCodesInfoList();
-                list.Fetch();
+                MUTCDCodesInfoList result = new MUTCDCodesInfoList();
+                result.Fetch();
+                list = result;
             }
             return list;
         }

@@ -156,8 +156,9 @@ namespace QuateRio.Mobile.Signs.Business
         {
             if (list == null)
             {
-                list = new RoutesInfoList();
-                list.Fetch();
+                RoutesInfoList result = new RoutesInfoList();
+                result.Fetch();
+                list = result;
             }
             return list;
         }

@@ -45,6 +45,8 @@ namespace QuateRio.Mobile.Signs.Business
         private SmartDate fileDateTime = new SmartDate();
         private string notes = string.Empty;
         private int? captured;
+        private static Random random = new Random();
+        private static DateTime nextFileTime;
 
         #endregion
 
@@ -87,7 +89,8 @@ namespace QuateRio.Mobile.Signs.Business
             {
                 if (value == null)
                     value = string.Empty;
-                if (attachment != value)
+                value = StringUtils.GetFileNameFromPath(value);
+                if (Attachment != value)
                 {
                     attachment = Settings.GetSetting("SignsAttachmentsDir") + "\\" + value;
                     PropertyHasChanged("Attachment");
@@ -179,10 +182,15 @@ namespace QuateRio.Mobile.Signs.Business
         {
             SignsAttachments returnValue = new SignsAttachments();
 
-            returnValue.oid = new Random(unchecked((int)DateTime.Now.Ticks)).Next(900000000);
+            returnValue.oid = random.Next(900000000);
             returnValue.parentOid = parentOid;
             returnValue.fileDateTime.Text = DateTime.Now.ToString("MM'/'dd'/'yy hh:mm tt");
-            returnValue.attachment = Settings.GetSetting("SignsAttachmentsDir") + '\u005C' + DatabaseUtilities.GetIdFromOid("_cgSigns", parentOid) + DateTime.Now.ToString("-MMddyy-HHmmss") + ".jpg";
+            // no two photos share a file name: one taken within a second of the last is named a second after it
+            DateTime fileTime = DateTime.Now;
+            if (fileTime < nextFileTime)
+                fileTime = nextFileTime;
+            nextFileTime = fileTime.AddSeconds(1);
+            returnValue.attachment = Settings.GetSetting("SignsAttachmentsDir") + '\u005C' + DatabaseUtilities.GetIdFromOid("_cgSigns", parentOid) + fileTime.ToString("-MMddyy-HHmmss") + ".jpg";
             // mark new object
             returnValue.OnNew();
 

@@ -27,6 +27,7 @@ namespace QuateRio.Mobile.Signs.Business
         }
         #endregion
         private static AutonumberField newId = new AutonumberField("New_cgSupports");
+        private static Random random = new Random();
 		public static string NewSupportsId()
 		{
 			return newId.GetNewID();
@@ -127,7 +128,6 @@ namespace QuateRio.Mobile.Signs.Business
 					return;
 			}
 
-			Random random = new Random((int) DateTime.Now.Ticks);
 			int newOid =  random.Next(900000000);
 			string INSERT_SQL = string.Format(
 				"INSERT INTO _cgSupports (_cgSupportsOID, _ID, inserted) VALUES ({0}, {1}, 1)", newOid,
@@ -144,7 +144,6 @@ namespace QuateRio.Mobile.Signs.Business
 		private static int DataPortalFixSupportOid(int problemOid)
 		{
 			SqlCeConnection conn = DbaseConnManager.GetConnection();
-			Random random = new Random((int) DateTime.Now.Ticks);
 			int newOid = random.Next (900000000);
 			string UPDATE_SQL = string.Format("UPDATE _cgSupports SET _cgSupportsOID={0} " +
 				"WHERE _cgSupportsOID={1}", newOid, problemOid);

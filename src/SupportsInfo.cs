@@ -208,7 +208,7 @@ namespace QuateRio.Mobile.Signs.Business
             {
                 result = quantity.ToString();
             }
-            if((unit != null) && (unit.Length > 0))
+            if((quantity != null) && (unit != null) && (unit.Length > 0))
             {
                 result += " " + unit;
             }
