@@ -66,7 +66,7 @@ namespace QuateRio.Mobile.Signs.Business
                 testVal = testVal.ToLower();
                 if (testVal.CompareTo(searchValue) == 0)
                 {
-                    return (ActivitiesInfo)a;
+                    return a;
                 }
             }
 
@@ -252,7 +252,7 @@ namespace QuateRio.Mobile.Signs.Business
             {
                 if (a.Activity.CompareTo(searchCode) == 0)
                 {
-                    return (ActivitiesInfo)a;
+                    return a;
                 }
             }
 

@@ -182,7 +182,7 @@ namespace QuateRio.Mobile.Signs.Business
             {
                 if (i.MUTCDCode.CompareTo(searchCode) == 0)
                 {
-                    return (MUTCDCodesInfo)i;
+                    return i;
                 }
             }
 

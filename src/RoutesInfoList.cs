@@ -128,7 +128,7 @@ namespace QuateRio.Mobile.Signs.Business
             {
                 if (i.STREETNAME.CompareTo(searchCode) == 0)
                 {
-                    return (RoutesInfo)i;
+                    return i;
                 }
             }
 

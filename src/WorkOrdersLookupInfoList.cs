@@ -213,7 +213,7 @@ namespace QuateRio.Mobile.Signs.Business
             fbList.ApplyFilter("ID", value);
             if (fbList.Count > 0)
             {
-                value = (string)fbList[0].ID;
+                value = fbList[0].ID;
                 return true;
             }
             return false;
