@@ -190,7 +190,7 @@ namespace QuateRio.Mobile.Signs.Business
             if (fileTime < nextFileTime)
                 fileTime = nextFileTime;
             nextFileTime = fileTime.AddSeconds(1);
-            returnValue.attachment = Settings.GetSetting("SignsAttachmentsDir") + '\u005C' + DatabaseUtilities.GetIdFromOid("_cgSigns", parentOid) + fileTime.ToString("-MMddyy-HHmmss") + ".jpg";
+            returnValue.attachment = Settings.GetSetting("SignsAttachmentsDir") + '\\' + DatabaseUtilities.GetIdFromOid("_cgSigns", parentOid) + fileTime.ToString("-MMddyy-HHmmss") + ".jpg";
             // mark new object
             returnValue.OnNew();
 

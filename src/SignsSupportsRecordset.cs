@@ -13,7 +13,7 @@ namespace QuateRio.Mobile.Signs.Business
         {
             return "Supports";
         }
-        public override System.Boolean IsTopLevel()
+        public override bool IsTopLevel()
         {
             return true;
         }

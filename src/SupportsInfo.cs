@@ -324,7 +324,7 @@ namespace QuateRio.Mobile.Signs.Business
                 {
                     if (dr.Read())
                     {
-						Int32 count = dr.GetInt32(0);
+						int count = dr.GetInt32(0);
                         if (count == 0)
                         {
                             return false;
