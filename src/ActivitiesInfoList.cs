@@ -59,12 +59,9 @@ namespace QuateRio.Mobile.Signs.Business
             if (list == null) return null;
 
             searchValue = searchValue.ToLower();
-            string testVal;
             foreach (ActivitiesInfo a in list)
             {
-                testVal = a.Activity;
-                testVal = testVal.ToLower();
-                if (testVal.CompareTo(searchValue) == 0)
+                if (a.Activity.ToLower().CompareTo(searchValue) == 0)
                 {
                     return a;
                 }

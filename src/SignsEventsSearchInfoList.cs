@@ -56,11 +56,10 @@ namespace QuateRio.Mobile.Signs.Business
 
 			string GET_SQL = "";
 			SqlCeConnection conn = DbaseConnManager.GetConnection();
-			SearchMethod psm = method;
 			string viewName = "_cgSigns_cgEvents";
 			string signsTable = "_cgSigns";
 			
-			if (psm == SearchMethod.All)
+			if (method == SearchMethod.All)
 			{
 
 				GET_SQL = "SELECT ";
@@ -79,7 +78,7 @@ namespace QuateRio.Mobile.Signs.Business
 				GET_SQL += String.Format("INNER JOIN {0} ", viewName);
 				GET_SQL += String.Format("ON {0}._cgSignsOID = {1}._cgSignsOID ", signsTable,viewName);
 			}
-			else if (psm == SearchMethod.UnCompletedOnly)
+			else if (method == SearchMethod.UnCompletedOnly)
 			{
 				GET_SQL = "SELECT ";
 				GET_SQL += String.Format("{0}._cgEventsOID, ",viewName);
@@ -99,7 +98,7 @@ namespace QuateRio.Mobile.Signs.Business
 				GET_SQL += "WHERE ";
 				GET_SQL += String.Format("({0}._completed = 0)", viewName);
 			}
-			else if (psm == SearchMethod.CompletedOnly)
+			else if (method == SearchMethod.CompletedOnly)
 			{
 				GET_SQL = "SELECT ";
 				GET_SQL += String.Format("{0}._cgEventsOID, ",viewName);
@@ -119,7 +118,7 @@ namespace QuateRio.Mobile.Signs.Business
 				GET_SQL += "WHERE ";
 				GET_SQL += String.Format("({0}._completed = 1)", viewName);
 			}
-			else if (psm == SearchMethod.UnCompletedModifiedAndCreatedOnly)
+			else if (method == SearchMethod.UnCompletedModifiedAndCreatedOnly)
 			{
 				GET_SQL = "SELECT ";
 				GET_SQL += String.Format("{0}._cgEventsOID, ",viewName);
