@@ -109,10 +109,10 @@ namespace QuateRio.Mobile.Signs.Business
                 return true;
             }
 
-            MUTCDCodesInfoList mysWorkTypes = GetList();
-            foreach (MUTCDCodesInfo mysWorkType in mysWorkTypes)
+            MUTCDCodesInfoList codes = GetList();
+            foreach (MUTCDCodesInfo code in codes)
             {
-                if (mysWorkType.MUTCDCode.CompareTo(val) == 0)
+                if (code.MUTCDCode.CompareTo(val) == 0)
                 {
                     return true;
                 }

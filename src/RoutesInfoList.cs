@@ -71,10 +71,10 @@ namespace QuateRio.Mobile.Signs.Business
                 return true;
             }
 
-            RoutesInfoList mysWorkTypes = GetList();
-            foreach (RoutesInfo mysWorkType in mysWorkTypes)
+            RoutesInfoList routes = GetList();
+            foreach (RoutesInfo route in routes)
             {
-                if (mysWorkType.STREETNAME.CompareTo(val) == 0)
+                if (route.STREETNAME.CompareTo(val) == 0)
                 {
                     return true;
                 }
