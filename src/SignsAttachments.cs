@@ -56,7 +56,7 @@ namespace QuateRio.Mobile.Signs.Business
         {
             // prevent direct creation of this class
             fileDateTime.FormatString = "MM'/'dd'/'yy hh:mm tt";
-            PropertyChanged += new PropertyChangedEventHandler(some_PropertyChanged);
+            PropertyChanged += new PropertyChangedEventHandler(BusinessObject_PropertyChanged);
         }
 
         #endregion

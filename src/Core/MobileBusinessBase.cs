@@ -66,7 +66,7 @@ namespace QuateRio.Mobile.Core
 
         protected virtual void AddCustomBusinessRules() { }
 
-        protected virtual void some_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
+        protected virtual void BusinessObject_PropertyChanged(object sender, PropertyChangedEventArgs e) { }
 
         #endregion
     }
