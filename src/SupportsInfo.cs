@@ -207,10 +207,10 @@ namespace QuateRio.Mobile.Signs.Business
             if (quantity != null)
             {
                 result = quantity.ToString();
-            }
-            if((quantity != null) && (unit != null) && (unit.Length > 0))
-            {
-                result += " " + unit;
+                if((unit != null) && (unit.Length > 0))
+                {
+                    result += " " + unit;
+                }
             }
             return result;
         }
